@@ -82,7 +82,7 @@ public class RoomObject : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
                         }
                         break;
                     case Container.HidingPlace.holdsKey:
-                        if (Singleton<MouseManager>.Instance.state == MouseManager.State.Default)
+                        if (Singleton<MouseManager>.Instance.state == MouseManager.State.Hover)
                         {
                             Debug.Log("Key out box");
                             container.hidingPlace = Container.HidingPlace.empty;
