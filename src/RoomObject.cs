@@ -24,14 +24,15 @@ public class RoomObject : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
     public Image image;
 
     /// <summary>
-    /// Every place other than empty or stash becomes empty, which takes any key out; stash is kept.
+    /// Every place other than notContainer or stash becomes empty, which takes any key out; stash and
+    /// scenery are kept.
     /// </summary>
     public void Reset()
     {
         clickedSession = false;
         canClick = false;
         container.isChecked = false;
-        if (container.hidingPlace != Container.HidingPlace.empty && container.hidingPlace != Container.HidingPlace.stash)
+        if (container.hidingPlace != Container.HidingPlace.notContainer && container.hidingPlace != Container.HidingPlace.stash)
         {
             container.hidingPlace = Container.HidingPlace.empty;
         }
@@ -163,8 +164,8 @@ public class RoomObject : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
 
     public void OnPointerEnter(PointerEventData eventData)
     {
-        // Empty and stash spots never become clickable on hover.
-        if (container.hidingPlace != Container.HidingPlace.empty &&
+        // Scenery and stash spots never become clickable on hover.
+        if (container.hidingPlace != Container.HidingPlace.notContainer &&
             container.hidingPlace != Container.HidingPlace.stash)
         {
             canClick = true;
@@ -174,7 +175,7 @@ public class RoomObject : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
 
     public void OnPointerExit(PointerEventData eventData)
     {
-        if (container.hidingPlace != Container.HidingPlace.empty &&
+        if (container.hidingPlace != Container.HidingPlace.notContainer &&
             container.hidingPlace != Container.HidingPlace.stash)
         {
             clickedSession = false;

@@ -30,10 +30,10 @@ public class RoomObjectManager : Singleton<RoomObjectManager>
 	    objects = GetComponentsInChildren<RoomObject>();
 	    foreach (RoomObject obj in objects)
 	    {
-	        // A spot can become a target only while unchecked and neither empty nor stash.
+	        // A spot can become a target only while unchecked and neither scenery nor stash.
 	        if (!obj.container.isChecked)
 	        {
-	            if (obj.container.hidingPlace != Container.HidingPlace.empty && 
+	            if (obj.container.hidingPlace != Container.HidingPlace.notContainer && 
 	                obj.container.hidingPlace != Container.HidingPlace.stash)
 	            {
                     unCheckedObjects.Add(obj);                   
@@ -54,7 +54,7 @@ public class RoomObjectManager : Singleton<RoomObjectManager>
 
 	    foreach (RoomObject obj in objects)
 	    {
-	        if (obj.container.hidingPlace != Container.HidingPlace.empty)
+	        if (obj.container.hidingPlace != Container.HidingPlace.notContainer)
             {
                 // Reset runs before the stash test, so the test reads the place Reset leaves
                 // behind. Stash survives Reset and is the only case left out.
@@ -77,11 +77,11 @@ public class RoomObjectManager : Singleton<RoomObjectManager>
         //filter list of objects for dirty ones
         var filtered = unCheckedObjects.FindAll(delegate (RoomObject obj)
 	    {
-            // Place and checked flags are tested again because listed entries keep changing; a
-            // click can turn holdsKey into empty after the spot was listed.
+            // Place and checked flags are tested again because listed entries keep changing; the
+            // dad checks spots after they were listed.
             return obj.container.visualState == VisualState.disturbed && 
                 !obj.container.isChecked && 
-                obj.container.hidingPlace != Container.HidingPlace.empty &&
+                obj.container.hidingPlace != Container.HidingPlace.notContainer &&
                 obj.container.hidingPlace != Container.HidingPlace.stash;
         });
 
@@ -95,7 +95,7 @@ public class RoomObjectManager : Singleton<RoomObjectManager>
 	        foreach (RoomObject obj in unCheckedObjects)
 	        {
 	            if (obj.container.isChecked ||
-                    obj.container.hidingPlace == Container.HidingPlace.empty ||
+                    obj.container.hidingPlace == Container.HidingPlace.notContainer ||
                     obj.container.hidingPlace == Container.HidingPlace.stash)
                 {
                     continue;
@@ -151,7 +151,7 @@ public class RoomObjectManager : Singleton<RoomObjectManager>
 	/// Builds an L-shaped route, x first and then y, without looking at blocked cells. Coordinates
 	/// are truncated to whole cells. Example: (0,0) to (2,3) gives length 5 and fills
 	/// (0,0),(1,0),(2,0),(2,1),(2,2). The start is included, and the y leg stops one cell before
-	/// the target.
+	/// the target; a route with no y leg stops its x leg there, so (0,0) to (2,0) gives (0,0),(1,0).
 	/// </summary>
 	public Vector2[] GetPath(Vector2 currentLocation, Vector2 targetLocation)
 	{
@@ -165,7 +165,7 @@ public class RoomObjectManager : Singleton<RoomObjectManager>
 
         if (currentLocation.x <= targetLocation.x)
 	    {
-            for (int i = 0; i <= targetLocation.x - currentLocation.x; i++)
+            for (int i = 0; i <= targetLocation.x - currentLocation.x && i < path.Length; i++)
             {
                 path[Mathf.Abs(i)] = new Vector2(i + currentLocation.x, currentLocation.y);
                 lastIndex = i;
@@ -174,7 +174,7 @@ public class RoomObjectManager : Singleton<RoomObjectManager>
         else
 	    {
             // Stepping left makes i negative, so Mathf.Abs(i) keeps the index counting up from 0.
-            for (int i = 0; i >= targetLocation.x - currentLocation.x; i--)
+            for (int i = 0; i >= targetLocation.x - currentLocation.x && Mathf.Abs(i) < path.Length; i--)
             {
                 path[Mathf.Abs(i)] = new Vector2(i + currentLocation.x, currentLocation.y);
                 lastIndex = Mathf.Abs(i);
