@@ -27,11 +27,6 @@ namespace UnityEngine
             get { return parent == null ? localPosition : parent.position + localPosition; }
         }
 
-        public int GetSiblingIndex()
-        {
-            return parent.children.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index)
         {
             parent.children.Remove(this);
