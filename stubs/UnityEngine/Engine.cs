@@ -107,7 +107,7 @@ namespace UnityEngine
     public static class Engine
     {
         internal static readonly List<GameObject> scene = new List<GameObject>();
-        internal static readonly List<Behaviour> behaviours = new List<Behaviour>();
+        internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         public static bool quit;
         // The object under the pointer, named by the host.
         public static GameObject pointed;
@@ -135,8 +135,8 @@ namespace UnityEngine
             for (int i = 0; i < count && !quit; i++)
             {
                 Pointer();
-                Behaviour[] now = behaviours.ToArray();
-                foreach (Behaviour b in now)
+                MonoBehaviour[] now = behaviours.ToArray();
+                foreach (MonoBehaviour b in now)
                 {
                     if (!b.woken)
                     {
@@ -144,7 +144,7 @@ namespace UnityEngine
                         Send(b, "Awake");
                     }
                 }
-                foreach (Behaviour b in now)
+                foreach (MonoBehaviour b in now)
                 {
                     if (!b.started)
                     {
@@ -152,7 +152,7 @@ namespace UnityEngine
                         Send(b, "Start");
                     }
                 }
-                foreach (Behaviour b in now)
+                foreach (MonoBehaviour b in now)
                 {
                     Send(b, "Update");
                 }
@@ -160,7 +160,7 @@ namespace UnityEngine
             }
         }
 
-        static void Send(Behaviour b, string message)
+        static void Send(MonoBehaviour b, string message)
         {
             MethodInfo method = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
             try

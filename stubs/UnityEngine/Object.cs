@@ -88,12 +88,13 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        internal bool woken;
-        internal bool started;
     }
 
+    // Scripts: the frame loop sends their messages.
     public class MonoBehaviour : Behaviour
     {
+        internal bool woken;
+        internal bool started;
     }
 
     public class ScriptableObject : Object
@@ -153,7 +154,7 @@ namespace UnityEngine
                     field.SetValue(c, field.FieldType == typeof(string) ? "" : Activator.CreateInstance(field.FieldType));
                 }
             }
-            if (c is Behaviour b)
+            if (c is MonoBehaviour b)
             {
                 Engine.behaviours.Add(b);
             }
