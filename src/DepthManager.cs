@@ -59,7 +59,7 @@ public class DepthManager : MonoBehaviour
         float[] dist = new float[objects.Count];
         for (int i = 0; i < objects.Count; i++)
         {
-            dist[i] = Vector3.Distance(objects[i].localPosition, Camera.main.transform.position) ;
+            dist[i] = Vector3.Distance(objects[i].position, Camera.main.transform.position) ;
         }
 
         System.Array.Sort(dist);
@@ -70,7 +70,7 @@ public class DepthManager : MonoBehaviour
             {
                 // Objects at exactly equal distance both match every such entry, so the last one
                 // moved wins that index.
-                if (Vector3.Distance(objects[j].localPosition, Camera.main.transform.position) == dist[i])
+                if (Vector3.Distance(objects[j].position, Camera.main.transform.position) == dist[i])
                 {
                     // The offset of one keeps sibling index 0 free for whatever sits first under
                     // this parent.

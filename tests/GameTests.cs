@@ -250,6 +250,12 @@ public class GameTests
         Engine.Frame();
         Assert.Equal(new[] { "Chest", "Wardrobe", "Drawer", "Table", "Cupboard", "Bed" },
             Play.Get<RoomObjectManager>("Room").GetComponentsInChildren<RoomObject>().Select(o => o.container.name));
+
+        // Under a parent away from the origin, as on a canvas, the distance is taken in world space.
+        Play.Get<RoomObjectManager>("Room").transform.localPosition = new Vector3(960, 540, 0);
+        Engine.Frame();
+        Assert.Equal(new[] { "Wardrobe", "Chest", "Drawer", "Table", "Bed", "Cupboard" },
+            Play.Get<RoomObjectManager>("Room").GetComponentsInChildren<RoomObject>().Select(o => o.container.name));
     }
 
     [Fact]
