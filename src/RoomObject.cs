@@ -74,20 +74,20 @@ public class RoomObject : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
                 switch (container.hidingPlace)
                 {
                     case Container.HidingPlace.empty:
-                        if (Singleton<MouseManager>.Instance.state == MouseManager.State.KeyOverObject)
+                        if (MouseManager.Instance.state == MouseManager.State.KeyOverObject)
                         {
                             Debug.Log("Key in box");
                             container.hidingPlace = Container.HidingPlace.holdsKey;
                             SETTINGS.keyPlaced = true;
-                            Singleton<MouseManager>.Instance.KeyInContainer();
+                            MouseManager.Instance.KeyInContainer();
                         }
                         break;
                     case Container.HidingPlace.holdsKey:
-                        if (Singleton<MouseManager>.Instance.state == MouseManager.State.Hover)
+                        if (MouseManager.Instance.state == MouseManager.State.Hover)
                         {
                             Debug.Log("Key out box");
                             container.hidingPlace = Container.HidingPlace.empty;
-                            Singleton<MouseManager>.Instance.KeyOutContainer();
+                            MouseManager.Instance.KeyOutContainer();
                             SETTINGS.keyPlaced = false;
                         }
                         break;
@@ -98,7 +98,7 @@ public class RoomObject : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
             // Shows the hover highlight while hiding until the spot is clicked during this hover.
             // Leaving the spot restores the container's state.
             if (!clickedSession &&
-                Singleton<GameState>.Instance.playState == GameState.PlayState.Hiding)
+                GameState.Instance.playState == GameState.PlayState.Hiding)
             {
                 _currentState = VisualState.inUse;
             }
@@ -169,7 +169,7 @@ public class RoomObject : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
             container.hidingPlace != Container.HidingPlace.stash)
         {
             canClick = true;
-            Singleton<MouseManager>.Instance.OverObject();
+            MouseManager.Instance.OverObject();
         }       
     }
 
@@ -181,7 +181,7 @@ public class RoomObject : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
             clickedSession = false;
             canClick = false;
             _currentState = container.visualState;
-            Singleton<MouseManager>.Instance.LeftObject();
+            MouseManager.Instance.LeftObject();
 
 
         }
