@@ -39,7 +39,7 @@ public class RoomObject : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
 
         _currentState = container.visualState;
         SetToNormal();
-        AppyGraphicToState();
+        ApplyGraphicToState();
     }
 	// Use this for initialization
 	void Start ()
@@ -52,7 +52,7 @@ public class RoomObject : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
 	{
 	    // The graphic is applied before CheckMouse, so a state set by a click shows on the next
 	    // frame.
-	    AppyGraphicToState();
+	    ApplyGraphicToState();
 	    CheckMouse();
 	}
 
@@ -109,16 +109,16 @@ public class RoomObject : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
     {
         // Applied at once rather than waiting for Update.
         _currentState = VisualState.inUse;
-        AppyGraphicToState();
+        ApplyGraphicToState();
     }
 
     public void DadEndCheck()
     {
         _currentState = container.visualState;
-        AppyGraphicToState();
+        ApplyGraphicToState();
     }
 
-    void AppyGraphicToState()
+    void ApplyGraphicToState()
     {
         switch (_currentState)
         {
