@@ -252,9 +252,8 @@ public class RoomObjectManager : Singleton<RoomObjectManager>
 
         var preds = new Dictionary<Vector2, Vector2>();
 
-        // Holds the cells already settled, not distances.
-        var dist = new List<Vector2>();
-        dist.Add(start);
+        var settled = new List<Vector2>();
+        settled.Add(start);
 
         var distVertValue = new Dictionary<Vector2, int>();
         for (int i = 0; i < gridXaxisCount; i++)
@@ -520,36 +519,35 @@ public class RoomObjectManager : Singleton<RoomObjectManager>
 
         while (vertSet.Count > 0)
         {
-            var u = start;
             int minDist = 1000;
-            var z = vertSet.First();
+            var u = vertSet.First();
 
-            // Linear scan for the closest frontier cell. z keeps the first entry if no distance is
+            // Linear scan for the closest frontier cell. u keeps the first entry if no distance is
             // below 1000.
             foreach (Vector2 vert in vertSet)
             {
                 if (distVertValue[vert] < minDist)
                 {
                     minDist = distVertValue[vert];
-                    z = vert;
+                    u = vert;
                 }
             }
 
-            dist.Add(z);
-            vertSet.Remove(z);
+            settled.Add(u);
+            vertSet.Remove(u);
 
-            foreach (Vector2 v in graph[z])
+            foreach (Vector2 v in graph[u])
             {
-                // Settled cells are skipped. Other cells join the frontier and take z as their
+                // Settled cells are skipped. Other cells join the frontier and take u as their
                 // predecessor when that shortens their distance.
-                if (!dist.Contains(v))
+                if (!settled.Contains(v))
                 {
                     vertSet.Add(v);
 
-                    if (distVertValue[z] + edges[new KeyValuePair<Vector2, Vector2>(z, v)] < distVertValue[v])
+                    if (distVertValue[u] + edges[new KeyValuePair<Vector2, Vector2>(u, v)] < distVertValue[v])
                     {
-                        preds[v] = z;
-                        distVertValue[v] = distVertValue[z] + edges[new KeyValuePair<Vector2, Vector2>(z, v)];
+                        preds[v] = u;
+                        distVertValue[v] = distVertValue[u] + edges[new KeyValuePair<Vector2, Vector2>(u, v)];
                     }
                 }
             }
