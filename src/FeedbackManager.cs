@@ -14,7 +14,7 @@ public class FeedbackManager : MonoBehaviour
     /// </summary>
     public void Reset()
     {
-        pivot.GetComponent<RectTransform>().localRotation = localRot;
+        pivot.localRotation = localRot;
         Debug.Log("RESETTING");
 
 
@@ -23,7 +23,7 @@ public class FeedbackManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        localRot = pivot.GetComponent<RectTransform>().localRotation;
+        localRot = pivot.localRotation;
     }
 
     // Update is called once per frame
@@ -31,10 +31,10 @@ public class FeedbackManager : MonoBehaviour
     {
         // Fraction of the move budget used, 0 at round start and 1 once the parent is out of
         // moves.
-        timeleft = (float)SETTINGS.dadMoves / (float)SETTINGS.maxDadMoves;
+        timeleft = (float)SETTINGS.dadMoves / SETTINGS.maxDadMoves;
         Camera.main.backgroundColor = Color.Lerp(backgroundStart, backgroundEnd, timeleft) ;
-        roomImage.color = Color.Lerp(Color.grey, Color.white, (float)SETTINGS.dadLife/(float)SETTINGS.maxDadLife);
+        roomImage.color = Color.Lerp(Color.grey, Color.white, (float)SETTINGS.dadLife/SETTINGS.maxDadLife);
         // Spins a little more each frame as moves run out; the rate depends on frame rate.
-        pivot.GetComponent<RectTransform>().Rotate(Vector3.forward, -(timeleft/2f));
+        pivot.Rotate(Vector3.forward, -(timeleft/2f));
     }
 }

@@ -326,7 +326,7 @@ public class Movement : MonoBehaviour
             //Assert to make sure that the distance is one grid square
             Vector2 diff = currentPosition - newPos;
             // Path steps must be one orthogonal cell; a larger jump throws.
-            if ((Mathf.Abs(diff.x) + Mathf.Abs((currentPosition - newPos).y)) >1)
+            if ((Mathf.Abs(diff.x) + Mathf.Abs(diff.y)) >1)
             {
                 throw new System.Exception("Bad stuff");
             }
