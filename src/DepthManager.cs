@@ -74,7 +74,7 @@ public class DepthManager : MonoBehaviour
                 {
                     // The offset of one keeps sibling index 0 free for whatever sits first under
                     // this parent.
-                    objects[j].transform.SetSiblingIndex(i +1);
+                    objects[j].SetSiblingIndex(i +1);
                 }
             }
         }
